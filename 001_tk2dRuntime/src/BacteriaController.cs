@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class BacteriaController : PathogenController {
+	public float damagePrSecond = 10f;
+	
+	protected override void OnWallHit (GameObject wall)
+	{
+		GameObject mainCamera = GameObject.Find ("GameController");
+    	PlayerController playerController = mainCamera.GetComponent<PlayerController> ();
+		
+		playerController.UpdateLife(damagePrSecond*Time.deltaTime * this.score);
+	}
+	
+	protected override void FixedUpdate ()
+	{
+		base.FixedUpdate();
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+
+public class ShotFragment : MonoBehaviour {
+    private tk2dAnimatedSprite m_sprite;
+    private float t = 0;
+
+
+    private void AnimationComplete(tk2dAnimatedSprite sprite, int clipId)
+    {
+        GameObject me = gameObject;
+        Destroy(m_sprite);
+        Destroy(me);
+        Destroy(this);
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+        m_sprite = GetComponent<tk2dAnimatedSprite>();
+        // The fragment removes itself when its animation finishes, so each one lives for exactly
+        // one play of its clip.
+        m_sprite.animationCompleteDelegate = AnimationComplete;
+
+        float scalar = 3.0f;
+        m_sprite.transform.localScale = new Vector3(scalar, scalar, scalar);
+    }
+}

@@ -1,0 +1,107 @@
+using UnityEngine;
+using System;
+
+public class VirusSpawner : MonoBehaviour {
+	public GameObject virusPrefab;
+	public GameObject bacteriaPrefab;
+	public Transform[] sugars;
+	/// <summary>
+	/// B, V and T are all 0, so every entry counts as B and the bacteria prefab is always chosen.
+	/// </summary>
+	static int B = 0;
+	static int V = 0;
+	static int T = 0;
+
+	/// <summary>
+	/// Parallel to pathogenNames and recognizedSugarSizes. Each value is a structure id passed to
+	/// SugarDNA.setType.
+	/// </summary>
+	private int[] sugarSequence = {
+		5, 1, 6, 2, 3, 0, 7, 4, 8
+	};
+	private int[] pathogenType = {
+		B,
+		T,
+		B,
+		V,
+		B,
+		T,
+		B,
+		B,
+		B,
+	};
+	
+	private string[] pathogenNames = {
+		"Pseudomonas aeruginosa",
+		"Shiga Toxin 2",
+		"Pseudomonas aeruginosa II",
+		"Norovirus",
+		"Streptococcus pneumoniae",
+		"Tetanus Toxin",
+		"Helicobacter pylori",
+		"E. Coli",
+		"Streptococcus suis",
+	};
+
+
+	
+	
+	public static int[] recognizedSugarSizes = {
+		2, 3, 3, 4, 4, 4, 4, 5, 8
+	};
+
+	
+	float counter = 0.0f;
+	private float gameTime = 0.0f;
+	
+	// Use this for initialization
+	void Start () {
+		// Starting above 1 makes the first spawn happen on the first frame.
+		counter = 100;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Uses fixedDeltaTime inside Update, so the timer advances by a fixed step each frame
+		// rather than by real time.
+		counter += Time.fixedDeltaTime;
+		
+		gameTime += Time.fixedDeltaTime;
+		
+		int level = LevelController.GetInstance().currentLevel;
+		
+		if(counter > 1) {
+			PathogenController [] controllers = FindObjectsOfType(typeof(PathogenController)) as PathogenController[];
+			// Cap is level/1.8 + 1, cut to int. Level 0 allows 1 pathogen and level 4 allows 3.
+			int maxPathogens = (int)((double)(level/1.8)+1);
+			
+			if(controllers == null || controllers.Length < maxPathogens) {
+				int lvl = level+1;
+				if(lvl > 3) {
+					// Triple stage 
+					lvl = 2*lvl-3;
+				}
+				int randomLevel = UnityEngine.Random.Range(0,lvl);
+				int type = sugarSequence[randomLevel];
+				int numSugars = recognizedSugarSizes[randomLevel];
+				GameObject prefab = null;
+				if(pathogenType[randomLevel] == B) {
+					prefab = bacteriaPrefab;
+				} else if (pathogenType[randomLevel] == V) {
+					prefab = virusPrefab;
+				} else if (pathogenType[randomLevel] == T) {
+					prefab = virusPrefab;
+				}
+				
+				
+				if(prefab != null) {
+					GameObject instance = (GameObject) Instantiate(prefab);
+					SugarDNA instanceSDNA = instance.GetComponentInChildren<SugarDNA>();
+					instanceSDNA.setType(type,numSugars);
+				}
+			}
+			
+			counter = 0;
+		}
+	}
+}
