@@ -218,8 +218,8 @@ public class StartGame : MonoBehaviour {
                             }
                             break;
                         case 2:  // CREDITS!
-                            // A confirm while the credits are showing closes them first. A valid
-                            // click then reopens them in the same frame.
+                            // A confirm while the credits are showing closes them; otherwise a
+                            // valid confirm opens them.
                             if (isCreditScreen)
                             {
                                 optionSelectScreen.transform.localPosition += new Vector3(-100.0f, 0.0f, 0.0f);
@@ -227,7 +227,7 @@ public class StartGame : MonoBehaviour {
                                 muteButton.transform.localPosition +=  new Vector3(0.0f, 100.0f, 0.0f);
                                 isCreditScreen = false;
                             }
-                            if (!isCreditScreen && mouseUpCorrect)
+                            else if (!isCreditScreen && mouseUpCorrect)
                             {
                                 optionSelectScreen.transform.localPosition += new Vector3(100.0f, 0.0f, 0.0f);
                             	creditsScreen.transform.localPosition +=  new Vector3(0.0f, -100.0f, 0.0f);
@@ -239,7 +239,7 @@ public class StartGame : MonoBehaviour {
 						case 3:  // Vote!
                             // The vote page only opens from the main menu, never while an overlay
                             // is showing.
-                            if (!isCreditScreen && !isScienceScreen)
+                            if (!isCreditScreen && !isScienceScreen && mouseUpCorrect)
                             {
                                 Application.OpenURL("http://game-site.example/cellinvaders/vote.php");
                             }

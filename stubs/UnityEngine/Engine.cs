@@ -56,6 +56,7 @@ namespace UnityEngine
 			return objects.FindAll(go => go.activeInHierarchy);
 		}
 
+		public static bool LoadPending { get { return pendingLevel != null; } }
 		public static IList<string> GuiDrawn { get { return GUILayout.drawn.AsReadOnly(); } }
 		public static void SetMouse(Vector3 pixels) { Input.mousePosition = pixels; }
 		public static void SetButton(bool held) { buttonHeld = held; }
