@@ -114,7 +114,7 @@ public static class Program
 		tk2dTextMesh text = go.GetComponent<tk2dTextMesh>();
 		if (text != null) line += " text \"" + text.committedText.Replace("\n", " / ") + "\" " + text.color;
 		Renderer renderer = go.GetComponent<Renderer>();
-		if (renderer != null) line += " renderer " + (renderer.enabled ? "on" : "off");
+		if (renderer != null) line += " renderer " + (renderer.enabled ? "on " : "off ") + renderer.material.color;
 		GUIText guiText = go.GetComponent<GUIText>();
 		if (guiText != null) line += " GUIText \"" + guiText.text.Replace("\n", " / ") + "\"";
 		Console.WriteLine(line);

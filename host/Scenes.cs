@@ -83,9 +83,129 @@ public static class Scenes
 		parallax.BackDx = 0.25f;
 	}
 
+	static GameObject Prefab(string name)
+	{
+		GameObject go = new GameObject(name);
+		Engine.MarkPrefab(go);
+		return go;
+	}
+
+	static tk2dSprite Sprite(string name, float x, float y, float z = 0, Transform parent = null)
+	{
+		return Make(name, x, y, z, parent).AddComponent<tk2dSprite>();
+	}
+
+	static GameObject Pathogen<T>(string name) where T : PathogenController
+	{
+		GameObject go = Prefab(name);
+		go.AddComponent<T>();
+		go.AddComponent<tk2dSprite>();
+		go.AddComponent<BoxCollider>();
+		Sprite("MaskOverlay", 0, 0, 0, go.transform);
+		Sprite("SugarMolecule", 0, 0, 0, go.transform).gameObject.AddComponent<SugarDNA>();
+		Engine.MarkPrefab(go);
+		return go;
+	}
+
 	static void TestLevel()
 	{
 		MainCamera();
+		Shader shader = new Shader();
+		GameObject floater = Prefab("TextFloater");
+		floater.AddComponent<TextFloater>();
+		floater.AddComponent<tk2dTextMesh>();
+		floater.AddComponent<AudioSource>();
+
+		GameObject connector = Prefab("Connector");
+		GameObject joint = Make("jointConnector", 0, 0, 0, connector.transform);
+		joint.AddComponent<line>().additiveParticle = shader;
+		joint.AddComponent<LineRenderer>();
+		joint.AddComponent<FixedJoint>();
+		joint.AddComponent<SpringJoint>();
+		Engine.MarkPrefab(connector);
+
+		GameObject sugar = Prefab("Sugar");
+		sugar.tag = "Sugar";
+		Sugar sugarScript = sugar.AddComponent<Sugar>();
+		sugarScript.Connector = connector.transform;
+		sugarScript.additiveShader = shader;
+		sugar.AddComponent<tk2dSpriteAnimator>().clipNames = new[] { "s1", "s2", "s3", "s4", "s5", "s6", "s7" };
+		sugar.AddComponent<Rigidbody>().drag = 5;
+		sugar.AddComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 1);
+		sugar.AddComponent<LineRenderer>();
+
+		GameObject fragment = Prefab("ShotFragment");
+		fragment.AddComponent<ShotFragment>();
+		fragment.AddComponent<tk2dAnimatedSprite>().clipTime = 0.3f;
+		GameObject shot = Prefab("Shot");
+		Shot shotScript = shot.AddComponent<Shot>();
+		shotScript.m_shotFragmentPrefab = fragment;
+		shotScript.newShot = 0.1f;
+
+		GameObject controller = Make("GameController", 0, 0);
+		controller.AddComponent<LevelController>().textFloater = floater;
+		PlayerController player = controller.AddComponent<PlayerController>();
+		controller.AddComponent<ScoreController>().textFloater = floater;
+		VirusSpawner spawner = controller.AddComponent<VirusSpawner>();
+		spawner.bacteriaPrefab = Pathogen<BacteriaController>("Bacteria");
+		spawner.virusPrefab = Pathogen<VirusController>("Virus");
+		spawner.virusPrefab.GetComponent<VirusController>().damagePrSecond = 10;
+
+		GameObject membrane = Make("Membrane", 4, 0);
+		membrane.AddComponent<BoxCollider>().size = new Vector3(1, 20, 1);
+		foreach (string layer in new[] { "Outer", "Middle", "Inner" })
+			Sprite(layer, 0, 0, 0, membrane.transform);
+		player.cellInterior = Sprite("Cell Interior", -6, 0, 1).transform;
+		GameObject gameover = Make("Gameover", 3.5f, 0, -1);
+		gameover.AddComponent<MeshRenderer>().enabled = false;
+		Text(gameover, "GAME OVER");
+
+		SugarSpawner sugarSpawner = Make("Sugar Spawning", -4, -8).AddComponent<SugarSpawner>();
+		GameObject fightsLabel = Make("Fights Label", -4, -7), pathogenName = Make("Pathogen Name", -4, -8);
+		Text(fightsLabel, "");
+		Text(pathogenName, "");
+		sugarSpawner.text1 = pathogenName.transform;
+		sugarSpawner.text2 = fightsLabel.transform;
+		Make("CombinationAreaTop", -9, 6);
+		Make("CombinationAreaBottom", 1, -6);
+		GameObject indicator = Make("Square Indicator", -4, 0, 1);
+		indicator.AddComponent<squareIndicator>();
+		indicator.AddComponent<MeshRenderer>();
+		GameObject blaster = Make("Blaster", 4, 0);
+		blaster.AddComponent<Blaster>().shotPrefab = shot;
+		blaster.AddComponent<AudioSource>();
+
+		for (int i = 1; i <= 7; i++)
+		{
+			GameObject dispenser = Make("Dispenser " + i, -12, 10 - 2.5f * i);
+			Copy copy = dispenser.AddComponent<Copy>();
+			copy.sugarType = i;
+			copy.box = sugar;
+			dispenser.AddComponent<tk2dSprite>();
+			BoxCollider box = dispenser.AddComponent<BoxCollider>();
+			box.size = new Vector3(2, 2, 1);
+			box.center = new Vector3(0, 0, 1);
+			dispenser.AddComponent<AudioSource>();
+		}
+
+		GameObject score = Make("Score", -12, 9.5f);
+		score.AddComponent<ShowScore>().secondsPrTick = 0.1f;
+		score.AddComponent<tk2dTextMesh>();
+
+		TutorialController tutorial = Make("Tutorial", 0, 0, -2).AddComponent<TutorialController>();
+		tutorial.tutorials = new Transform[5];
+		for (int i = 0; i < 5; i++)
+		{
+			tutorial.tutorials[i] = Make("Tutorial " + i, 0, 0, 0, tutorial.transform).transform;
+			Text(Make("container", 0, 100, 0, tutorial.tutorials[i]), "TUTORIAL " + (i + 1));
+		}
+
+		SugarTypeText captions = Make("Sugar Type Text", -10, 0, -1).AddComponent<SugarTypeText>();
+		captions.megaSwitch = true;
+		string[] types = { "YELLOW CIRCLE", "BLUE CIRCLE", "YELLOW SQUARE", "RED TRIANGLE", "BLUE SQUARE", "PURPLE DIAMOND", "GREEN CIRCLE" };
+		captions.text = new tk2dTextMesh[types.Length];
+		for (int i = 0; i < types.Length; i++)
+			captions.text[i] = Text(Make("Caption " + (i + 1), 0, 7.5f - 2.5f * i, 0, captions.transform), types[i]);
 	}
 
 	static void HighScoreScreen()

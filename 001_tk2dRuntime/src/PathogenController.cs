@@ -146,15 +146,15 @@ public abstract class PathogenController : MonoBehaviour
 		}
 		else
 		{
-			// The factor is 50 down to x 11.5, rising to about 50.84 at x 13 through the
-			// smoothstep term, then drops to 1.
+			// The factor is 50 above x 13, eases down through the smoothstep term to 1 at
+			// x 11.5, and is 1 below.
 			double speedScale = 50;
 			if (sprite.transform.position.x < 13f)
 			{
 				if (sprite.transform.position.x >= 11.5)
 				{
 					double x = (sprite.transform.position.x - 11.5) / 2;
-					speedScale = 49 + ((3 * x * x - 2 * x * x * x)) + 1;
+					speedScale = 49 * ((3 * x * x - 2 * x * x * x)) + 1;
 				}
 			}
 

@@ -31,7 +31,7 @@ public class SugarTypeText : MonoBehaviour {
 
 	void Update () {
 		text[0].color = new Color(0f,0f,0f,0f);
-		for(int i=0; i<text.Length;i++){
+		for(int i=1; i<text.Length;i++){
 			if(isTextOn[i]){
 				textTimer[i] += Time.deltaTime;
 				// Alpha equals elapsed seconds; with defaults it rises for 1 s, holds until 1.5 s,

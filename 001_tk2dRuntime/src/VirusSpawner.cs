@@ -6,11 +6,11 @@ public class VirusSpawner : MonoBehaviour {
 	public GameObject bacteriaPrefab;
 	public Transform[] sugars;
 	/// <summary>
-	/// B, V and T are all 0, so every entry counts as B and the bacteria prefab is always chosen.
+	/// B, V and T tell bacteria, viruses and toxins apart; viruses and toxins use the virus prefab.
 	/// </summary>
 	static int B = 0;
-	static int V = 0;
-	static int T = 0;
+	static int V = 1;
+	static int T = 2;
 
 	/// <summary>
 	/// Parallel to pathogenNames and recognizedSugarSizes. Each value is a structure id passed to

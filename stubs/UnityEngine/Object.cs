@@ -116,8 +116,10 @@ namespace UnityEngine
 		public Component AddComponent(string className)
 		{
 			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-				foreach (Type t in a.GetTypes())
-					if (t.Name == className && typeof(Component).IsAssignableFrom(t)) return AddComponent(t);
+			{
+				Type t = a.GetType(className);
+				if (t != null && typeof(Component).IsAssignableFrom(t)) return AddComponent(t);
+			}
 			Debug.LogError("AddComponent: no class named " + className);
 			return null;
 		}
