@@ -211,5 +211,23 @@ public static class Scenes
 	static void HighScoreScreen()
 	{
 		MainCamera();
+		GameObject boardText = Prefab("HighScoreText");
+		boardText.AddComponent<tk2dTextMesh>();
+		GameObject menu = Make("HighScoreMenu", 10, -8);
+		menu.AddComponent<HighScoreMenuController>().HighScoreText = boardText.transform;
+		Text(menu, "CONTINUE");
+		GameObject back = Make("Back", -10, -8);
+		back.transform.localScale = new Vector3(4, 1.5f, 1);
+		back.AddComponent<HighScoreContinueButton>();
+		back.AddComponent<MeshRenderer>();
+		Text(back, "BACK");
+
+		// The online board is the score server stand-in at SCORE_SERVER, never the scripts' address.
+		string server = System.Environment.GetEnvironmentVariable("SCORE_SERVER") ?? "http://127.0.0.1:8085/";
+		GameObject online = Make("OnlineHighScoreControl", 8, 0);
+		HSController scores = online.AddComponent<HSController>();
+		scores.addScoreURL = server + "scores.php?";
+		scores.highscoreURL = server + "display.php";
+		online.AddComponent<GUIText>();
 	}
 }

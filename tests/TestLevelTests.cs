@@ -69,7 +69,7 @@ public class TestLevelTests
 		Assert.Equal(0, HighScoreManager._instance.currentScore);
 		Assert.True(Play.At("Cell Interior").x < 0 && Play.Find("Cell Interior").transform.localScale.x > 1);
 		Program.Run("wait 4");
-		Assert.Null(Play.Find("GameController"));
+		Assert.NotNull(Play.Find("HighScoreMenu"));
 	}
 
 	[Fact]

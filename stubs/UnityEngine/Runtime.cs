@@ -149,22 +149,34 @@ namespace UnityEngine
 
 	public class GUILayoutOption { }
 
-	// Draws nothing: each call notes what it shows this frame, for the host's "show".
+	// Draws nothing: each call notes what it shows this frame, a horizontal row on one line, for
+	// the host's "show".
 	public static class GUILayout
 	{
 		internal static string pressedButton;
 		internal static readonly List<string> drawn = new List<string>();
+		static string row;
 
 		public static void Space(float pixels) { }
-		public static void BeginHorizontal(params GUILayoutOption[] options) { }
-		public static void EndHorizontal() { }
+		public static void BeginHorizontal(params GUILayoutOption[] options) { row = ""; }
+
+		public static void EndHorizontal()
+		{
+			if (row.Length > 0) drawn.Add(row);
+			row = null;
+		}
+
 		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
 		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
 
-		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
+		static void Note(string text)
 		{
-			if (text.Length > 0) drawn.Add(text);
+			text = text.Trim();
+			if (text.Length == 0) return;
+			if (row == null) drawn.Add(text); else row = (row + " " + text).Trim();
 		}
+
+		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { Note(text); }
 
 		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
@@ -172,13 +184,13 @@ namespace UnityEngine
 				text = text.Substring(0, text.Length - 1);
 			else if (Event.current.character != '\0')
 				text += Event.current.character;
-			drawn.Add("[" + text + "]");
+			Note("[" + text + "]");
 			return text;
 		}
 
 		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
-			drawn.Add("<" + text + ">");
+			Note("<" + text + ">");
 			return text == pressedButton;
 		}
 	}
