@@ -56,3 +56,10 @@ static class Level
 		Drag(Play.At("Dispenser 2"), -1.5f, 0);
 	}
 }
+
+// Floats equal to two decimals.
+class Near : System.Collections.Generic.IEqualityComparer<float>
+{
+	public bool Equals(float a, float b) { return Math.Abs(a - b) < 0.01f; }
+	public int GetHashCode(float f) { return 0; }
+}

@@ -82,7 +82,7 @@ public class StartScreenTests
 	{
 		var output = Play.Start();
 		Program.Run("wait 3.98");
-		Assert.Equal(new[] { 4f, 2f, 1f, 0.5f }, new[] { Play.At("Layer 1").x, Play.At("Layer 2").x, Play.At("Layer 3").x, Play.At("Layer 4").x }, new Tolerance());
+		Assert.Equal(new[] { 4f, 2f, 1f, 0.5f }, new[] { Play.At("Layer 1").x, Play.At("Layer 2").x, Play.At("Layer 3").x, Play.At("Layer 4").x }, new Near());
 		Program.Run("wait 6.3");
 		float peak = Play.At("Layer 1").x;
 		Program.Run("wait 6.3");
@@ -93,11 +93,5 @@ public class StartScreenTests
 		Assert.InRange(vote.y, -3.5f, -2.5f);
 		Assert.InRange(Play.At("Main Camera").x, -0.001f, 0.001f);
 		Assert.Contains("Aspect ratio: 1.333", output.ToString());
-	}
-
-	class Tolerance : System.Collections.Generic.IEqualityComparer<float>
-	{
-		public bool Equals(float a, float b) { return System.Math.Abs(a - b) < 0.01f; }
-		public int GetHashCode(float f) { return 0; }
 	}
 }

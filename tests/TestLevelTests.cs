@@ -211,9 +211,3 @@ public class TestLevelTests
 		Assert.Equal("LEVEL: 1\nSCORE: 6\nHIGH SCORE: 6", Play.Get<tk2dTextMesh>("Score").committedText);
 	}
 }
-
-class Near : System.Collections.Generic.IEqualityComparer<float>
-{
-	public bool Equals(float a, float b) { return System.Math.Abs(a - b) < 0.01f; }
-	public int GetHashCode(float f) { return 0; }
-}
