@@ -103,7 +103,6 @@ public static class Scenes
 		go.AddComponent<BoxCollider>();
 		Sprite("MaskOverlay", 0, 0, 0, go.transform);
 		Sprite("SugarMolecule", 0, 0, 0, go.transform).gameObject.AddComponent<SugarDNA>();
-		Engine.MarkPrefab(go);
 		return go;
 	}
 
@@ -122,7 +121,6 @@ public static class Scenes
 		joint.AddComponent<LineRenderer>();
 		joint.AddComponent<FixedJoint>();
 		joint.AddComponent<SpringJoint>();
-		Engine.MarkPrefab(connector);
 
 		GameObject sugar = Prefab("Sugar");
 		sugar.tag = "Sugar";

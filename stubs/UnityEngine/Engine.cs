@@ -44,11 +44,7 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 
 		// A prefab and its children stay out of the scene: only Instantiate copies them.
-		public static void MarkPrefab(GameObject go)
-		{
-			go.prefab = true;
-			foreach (Transform child in go.transform) MarkPrefab(child.gameObject);
-		}
+		public static void MarkPrefab(GameObject go) { go.prefab = true; }
 
 		// The active objects of the scene, in the order they were made.
 		public static List<GameObject> SceneObjects()
