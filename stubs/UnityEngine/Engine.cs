@@ -33,9 +33,9 @@ namespace UnityEngine
 		// Forgets every object, scene, pending call and input, and sets the clock to 0.
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
-			objects.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear(); scenes.Clear();
-			pendingLevel = null; mouseTarget = null; buttonHeld = buttonWasHeld = false; typed = '\0';
+			ClearScene();
+			scenes.Clear();
+			pendingLevel = null; buttonHeld = buttonWasHeld = false; typed = '\0';
 			Time.time = 0;
 			Input.mousePosition = new Vector3();
 		}
@@ -144,11 +144,17 @@ namespace UnityEngine
 				Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
+			ClearScene();
+			scenes[index].Value();
+			foreach (GameObject go in SceneObjects()) go.SendMessage("OnLevelWasLoaded", index);
+		}
+
+		// Every object goes, with its pending destroys, invokes, coroutines and mouse target.
+		static void ClearScene()
+		{
 			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
 			objects.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear();
 			mouseTarget = null;
-			scenes[index].Value();
-			foreach (GameObject go in SceneObjects()) go.SendMessage("OnLevelWasLoaded", index);
 		}
 
 		static Collider Raycast()
