@@ -118,7 +118,14 @@ public class SugarStructureTests
 		Link(end, NewSugar(BlueCircle));
 		extra.sugars.Add(root);
 
-		Assert.DoesNotContain(recognized, r => wrong.compare(r) || extra.compare(r));
+		// Two yellow circles on a blue circle: one template branch may stand for one of them only.
+		SugarStructure twins = new SugarStructure();
+		Sugar centre = NewSugar(BlueCircle);
+		Link(centre, NewSugar(YellowCircle));
+		Link(centre, NewSugar(YellowCircle));
+		twins.sugars.Add(centre);
+
+		Assert.DoesNotContain(recognized, r => wrong.compare(r) || extra.compare(r) || twins.compare(r));
 		Assert.False(new SugarStructure().compare(recognized[0]));
 	}
 }

@@ -160,6 +160,7 @@ public class TestLevelTests
 		Assert.Equal("2", Level.All<TextFloater>().Single().text);
 		Assert.Equal(4, Play.Get<LevelController>("GameController").tutorial);
 		Assert.Single(Level.All<Shot>());
+		Assert.Single(Level.All<line>());
 
 		Program.Run("wait 1");
 		Assert.Empty(Level.Molecule.sugars);

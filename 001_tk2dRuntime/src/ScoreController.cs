@@ -11,7 +11,6 @@ public class ScoreController : MonoBehaviour {
 	void Start () 
     {       
         currentScore = 0;
-        highScore = 0;
 	}
     
     void OnLevelWasLoaded(int level) 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 public class Sugar : TinySugar{
     List<Transform> connectors;
+    List<Sugar> jointSugars;
     public Transform Connector;
     Transform boxEdge1;
     Transform boxEdge2;
@@ -37,6 +38,7 @@ public class Sugar : TinySugar{
     {
         connectedSugars = new List<TinySugar>();
         connectors = new List<Transform>();
+        jointSugars = new List<Sugar>();
         GameObject spawner = GameObject.Find("Sugar Spawning");
 		// The spawner is told about this sugar before the edge and structure lookups run.
 		spawner.SendMessage("makeSugar", this.GetComponent<Transform>());
@@ -60,6 +62,7 @@ public class Sugar : TinySugar{
 		if (addJoints)
 		{
 			connectedSugars.Add(other);
+			jointSugars.Add(other);
 			addSugarAlignment(other);
 		}
 		else
@@ -158,6 +161,7 @@ public class Sugar : TinySugar{
 		foreach (var connector in connectors)
             Destroy(connector.gameObject);
         connectors.Clear();
+        Destroy(lr.material);
         Destroy(this.gameObject);
 		Debug.Log("DESTROY!");
 	}
@@ -222,7 +226,9 @@ public class Sugar : TinySugar{
             if (pulsatingIndex > 1) {
                 pulsing = false;
                 pulsatingIndex = 0;
+                scalefactor = 1f;
             }
+            gameObject.transform.localScale = originalScale * zoom * scalefactor;
         }
 
         float xBottom = transform.position.y - boxEdge2.transform.position.y;
@@ -311,7 +317,7 @@ public class Sugar : TinySugar{
             foreach (var connector in connectors)
                 Destroy(connector.gameObject);
             connectors.Clear();
-            foreach (Sugar child in connectedSugars)
+            foreach (Sugar child in jointSugars)
                 addSugarAlignment(child);
         }
     }

@@ -139,11 +139,10 @@ public class SugarSpawner : MonoBehaviour {
 			parent = s2;
 			child = s1;
 		} else if(v1group == 0) {
-			s1.groupId = v2group;
-			
 			var struc = s2.sugarStruct;
 			if(struc.canAddSugar(s2)) {
 				print ("struct says can add sugar!");
+				s1.groupId = v2group;
 				struc.addSugarTo(s1,s2);
 				
 				s1.sugarStruct = struc;
@@ -155,10 +154,9 @@ public class SugarSpawner : MonoBehaviour {
 			parent = s2;
 			child = s1;
 		} else if(v2group == 0) {
-			s2.groupId = v1group;
-			
 			var struc = s1.sugarStruct;
 			if(struc.canAddSugar(s1)) {
+				s2.groupId = v1group;
 				struc.addSugarTo(s2,s1);
 				
 				s2.sugarStruct = struc;

@@ -371,8 +371,8 @@ public class SugarStructure
 	
 	/// <summary>
 	/// Recursive tree match: both lists need the same size, and each live sugar needs some template
-	/// sugar of the same type whose subtree, taken away from its origin, also matches. One template
-	/// sugar may match more than one live sugar.
+	/// sugar of the same type whose subtree, taken away from its origin, also matches. Each template
+	/// sugar matches one live sugar at most.
 	/// </summary>
 	private bool compareNeighbours(List<TinySugar> sl1, TinySugar origin1, List<FakeSugar> sl2, FakeSugar origin2) {
 		if(sl1.Count != sl2.Count) {
@@ -382,12 +382,14 @@ public class SugarStructure
 			return true;
 		}
 		
+		List<FakeSugar> matched = new List<FakeSugar>();
 		foreach(TinySugar t in sl1) {
 			bool foundMatch = false;
 			foreach(FakeSugar f in sl2) {
-				if(getSugarType(t) == getSugarType(f)) {
+				if(!matched.Contains(f) && getSugarType(t) == getSugarType(f)) {
 					if(compareNeighbours(getNeighbours(t,origin1),t,getNeighbours(f,origin2),f)) {
 						foundMatch = true;
+						matched.Add(f);
 						break;
 					}
 				}

@@ -62,11 +62,9 @@ public class VirusSpawner : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Uses fixedDeltaTime inside Update, so the timer advances by a fixed step each frame
-		// rather than by real time.
-		counter += Time.fixedDeltaTime;
+		counter += Time.deltaTime;
 		
-		gameTime += Time.fixedDeltaTime;
+		gameTime += Time.deltaTime;
 		
 		int level = LevelController.GetInstance().currentLevel;
 		

@@ -29,4 +29,8 @@ public class line : MonoBehaviour {
 	void setFirst() {
 		first = true;
 	}
+	
+	void OnDestroy() {
+		Destroy(lr.material);
+	}
 }
