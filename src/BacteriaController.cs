@@ -5,8 +5,8 @@ public class BacteriaController : PathogenController {
 	
 	protected override void OnWallHit (GameObject wall)
 	{
-		GameObject mainCamera = GameObject.Find ("GameController");
-    	PlayerController playerController = mainCamera.GetComponent<PlayerController> ();
+		GameObject gameController = GameObject.Find ("GameController");
+    	PlayerController playerController = gameController.GetComponent<PlayerController> ();
 		
 		playerController.UpdateLife(damagePrSecond*Time.deltaTime * this.score);
 	}

@@ -16,20 +16,20 @@ public class Blaster : MonoBehaviour {
         Vector3 pos = transform.position;
         int ind = strength;
 
-        //gets all bacteria in the scene
-        PathogenController[] bacteria = FindObjectsOfType(typeof(PathogenController)) as PathogenController[] ;
-        if (bacteria == null || bacteria.Length == 0)
+        //gets all pathogens in the scene
+        PathogenController[] pathogens = FindObjectsOfType(typeof(PathogenController)) as PathogenController[] ;
+        if (pathogens == null || pathogens.Length == 0)
             return;
 
         int sugarSize = 0;
 
         List<PathogenController> toShoot = new List<PathogenController>();
-        foreach (var bact in bacteria) {
+        foreach (var pathogen in pathogens) {
 
-            GameObject child = bact.gameObject;
+            GameObject child = pathogen.gameObject;
             SugarDNA d = child.GetComponentInChildren<SugarDNA>();
             if (d != null && d.spriteIndex == id) {           //damage those with the relevant dna link
-                toShoot.Add(bact);
+                toShoot.Add(pathogen);
                 sugarSize = d.sugarSize;
             }
         }
@@ -43,7 +43,7 @@ public class Blaster : MonoBehaviour {
         float start = slice * (toShoot.Count - 1) / 2f;
 
 
-        int scaledStrength = toShoot.Count;
+        int multiplier = toShoot.Count;
 
 
         foreach (var hit in toShoot) {
@@ -62,7 +62,7 @@ public class Blaster : MonoBehaviour {
             AudioSource blasterWav = GetComponent<AudioSource>();
             blasterWav.Play();
 
-            hit.Kill(scaledStrength, sugarSize);
+            hit.Kill(multiplier, sugarSize);
         }
     }
 

@@ -2,16 +2,16 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class FakeSugar {
-    public FakeSugar(int gid) 
+    public FakeSugar(int type) 
     {
-        type = gid;
+        this.type = type;
 
         connectedSugars = new List<FakeSugar>();
     }
 
-    public FakeSugar(int gid, FakeSugar other)
+    public FakeSugar(int type, FakeSugar other)
     {
-        type = gid;
+        this.type = type;
         connectedSugars = new List<FakeSugar>();
         connectedSugars.Add(other);
         other.connectedSugars.Add(this);

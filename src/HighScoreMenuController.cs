@@ -13,7 +13,7 @@ public class HighScoreMenuController : MonoBehaviour {
 	int clearCount = 0;
 	List<Scores> highscore;
 	bool alreadyEnteredHighscore;
-	string name = "Anonymous";
+	string playerName = "Anonymous";
 
 	void Start(){
 		highscore = new List<Scores>();
@@ -28,8 +28,8 @@ public class HighScoreMenuController : MonoBehaviour {
 	}
 
 	void makeText(string text, float x, float y){
-		Transform score = (Transform)Instantiate(HighScoreText, new Vector3(x, y, 0), Quaternion.identity);
-		tk2dTextMesh sc = score.GetComponent<tk2dTextMesh>();
+		Transform textObject = (Transform)Instantiate(HighScoreText, new Vector3(x, y, 0), Quaternion.identity);
+		tk2dTextMesh sc = textObject.GetComponent<tk2dTextMesh>();
 		sc.text = text;
 		sc.Commit();
 	}
@@ -57,12 +57,12 @@ public class HighScoreMenuController : MonoBehaviour {
 			float mouseX = mousePos.x;
 			float mouseY = mousePos.y;
 
-			float width = Mathf.Abs(mouseX - transform.position.x);
-			float height = Mathf.Abs(mouseY - transform.position.y);
+			float distanceX = Mathf.Abs(mouseX - transform.position.x);
+			float distanceY = Mathf.Abs(mouseY - transform.position.y);
 
 			// A click counts only within one world unit of this object's position on both axes.
-			if(width < 1){
-				if(height < 1){
+			if(distanceX < 1){
+				if(distanceY < 1){
 					play();
 				}
 			}
@@ -133,24 +133,24 @@ public class HighScoreMenuController : MonoBehaviour {
 
 			GUILayout.Label("Name :", myStyle, GUILayout.Width(width / 6), GUILayout.Height(width / 12));
 			
-			name = GUILayout.TextField(name, fieldstyle, GUILayout.Width(width / 3), GUILayout.Height(width / 12));
+			playerName = GUILayout.TextField(playerName, fieldstyle, GUILayout.Width(width / 3), GUILayout.Height(width / 12));
 
 			GUIStyle buttonstyle = GUI.skin.box;
 			buttonstyle.fontSize = (int)(20 * scaleH);
 			buttonstyle.alignment = TextAnchor.MiddleCenter;
 			if(GUILayout.Button("Add Score", buttonstyle, GUILayout.Width(width / 6), GUILayout.Height(width / 12))){
 				// An empty name is saved as "Anonymous".
-				if(name.Length == 0){
-					name="Anonymous";
+				if(playerName.Length == 0){
+					playerName="Anonymous";
 				}
-				HighScoreManager._instance.SaveHighScore(name, score);
+				HighScoreManager._instance.SaveHighScore(playerName, score);
 
 				highscore = HighScoreManager._instance.GetHighScore();
 			
 				// Anonymous scores stay local; named ones also need a scene object called
 				// OnlineHighScoreControl.
-				if(!name.Equals("Anonymous")){
-					GameObject.Find("OnlineHighScoreControl").GetComponent<HSController>().addScore(name,score);
+				if(!playerName.Equals("Anonymous")){
+					GameObject.Find("OnlineHighScoreControl").GetComponent<HSController>().addScore(playerName,score);
 				}
 			
 				// Setting score to -1 hides both the rank message and the entry row on later
@@ -183,10 +183,9 @@ public class HighScoreMenuController : MonoBehaviour {
 		GUILayout.Space(Screen.height / 30);
 		int place = 1;
 		GUI.color = Color.red;
-		// This loop variable hides the score field; score.score here is the board entry. The font
-		// starts at 40 and shrinks by 5 for each of the first four places, giving 35, 30, 25, then
-		// 20 for every later row (all times scaleH).
-		foreach (Scores score in highscore)
+		// The font starts at 40 and shrinks by 5 for each of the first four places, giving 35, 30,
+		// 25, then 20 for every later row (all times scaleH).
+		foreach (Scores entry in highscore)
 		{
 			if(place <= 4)
 				myStyle.fontSize -= (int)(5*scaleH);
@@ -194,10 +193,10 @@ public class HighScoreMenuController : MonoBehaviour {
 			GUILayout.Label("", myStyle, GUILayout.Width(width / 12));
 			myStyle.alignment = TextAnchor.LowerRight;
 			GUILayout.Label(" " + place + ".", myStyle, GUILayout.Width(width / 12));
-			GUILayout.Label("" + score.score, myStyle, GUILayout.Width(width / 6));
+			GUILayout.Label("" + entry.score, myStyle, GUILayout.Width(width / 6));
 			myStyle.alignment = TextAnchor.MiddleLeft;
 			GUILayout.Label("", myStyle, GUILayout.Width(width / 6));
-			GUILayout.Label(score.name, myStyle, GUILayout.Width(width / 3));
+			GUILayout.Label(entry.name, myStyle, GUILayout.Width(width / 3));
 			GUILayout.Label("", myStyle, GUILayout.Width(width / 6));
 			GUILayout.EndHorizontal();
 			place++;

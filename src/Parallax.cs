@@ -80,7 +80,7 @@ public class Parallax:MonoBehaviour
 		}
 		// Per-frame offset; FrontDx 2 with speed 0.5 and direction 1 moves a layer 1 unit per
 		// second.
-		Vector3 Super = new Vector3(SuperFrontDx * Time.deltaTime, 0, 0);
+		Vector3 superFront = new Vector3(SuperFrontDx * Time.deltaTime, 0, 0);
 		Vector3 front = new Vector3(FrontDx * Time.deltaTime, 0, 0);
 		Vector3 mid = new Vector3(MidDx * Time.deltaTime, 0, 0);
 		Vector3 back = new Vector3(BackDx * Time.deltaTime, 0, 0);
@@ -92,7 +92,7 @@ public class Parallax:MonoBehaviour
 		{
 			GameObject superObject = superObjects[superIndex];
 			{
-				superObject.transform.position = superObject.transform.position + (Super) * speed * direction;
+				superObject.transform.position = superObject.transform.position + (superFront) * speed * direction;
 			}
 			superIndex++;
 		}

@@ -130,17 +130,17 @@ public abstract class PathogenController : MonoBehaviour
 			return;
 
 		BoxCollider collider = GetComponent<BoxCollider>();
-		BoxCollider collider2 = wall.GetComponent<BoxCollider>();
+		BoxCollider wallCollider = wall.GetComponent<BoxCollider>();
 
 		Bounds bounds = collider.bounds;
-		Bounds bounds2 = collider2.bounds;
+		Bounds wallBounds = wallCollider.bounds;
 		bounds.center = sprite.transform.position;
-		bounds2.center = wall.transform.position;
+		wallBounds.center = wall.transform.position;
 		// Deep z extents make the hit test depend on x and y overlap only.
 		bounds.extents = new Vector3(bounds.extents.x, bounds.extents.y, 1000);
-		bounds2.extents = new Vector3(bounds2.extents.x, bounds2.extents.y, 1000);
+		wallBounds.extents = new Vector3(wallBounds.extents.x, wallBounds.extents.y, 1000);
 
-		if (bounds.Intersects(bounds2))
+		if (bounds.Intersects(wallBounds))
 		{
 			OnWallHit(wall);
 		}

@@ -14,7 +14,7 @@ public class PlayerController : MonoBehaviour {
 
     public Transform cellInterior;
 
-    private Color orange = new Color(24.0f/255.0f,66.0f/255.0f,75.0f/255.0f,255.0f/255.0f);
+    private Color dark = new Color(24.0f/255.0f,66.0f/255.0f,75.0f/255.0f,255.0f/255.0f);
     private Color blue = new Color(0.11f, 0.6f, 0.62f, 0.1f);
 	private Color interiorStart = new Color(136f/255f,207f/255f,211f/255f,52f/255f);
 	private Color interiorEnd = new Color(206f/255f,57f/255f,51f/255f,182f/255f);
@@ -117,25 +117,25 @@ public class PlayerController : MonoBehaviour {
             c = t / 0.333333f;
             
         }
-        Transform innerWall = wall.transform.GetChild(2);
-        tk2dSprite gs = innerWall.GetComponent<tk2dSprite>();
+        Transform layer = wall.transform.GetChild(2);
+        tk2dSprite sprite = layer.GetComponent<tk2dSprite>();
         // 3x² - 2x³ is a smoothstep, so each layer eases in and out of its colour change instead
         // of changing linearly.
-        gs.color = Color.Lerp(blue, orange, 3*c*c - 2*c*c*c);
+        sprite.color = Color.Lerp(blue, dark, 3*c*c - 2*c*c*c);
 
         
-        innerWall = wall.transform.GetChild(1);
-        gs = innerWall.GetComponent<tk2dSprite>();
-        gs.color = Color.Lerp(blue, orange, 3*b*b - 2*b*b*b);
+        layer = wall.transform.GetChild(1);
+        sprite = layer.GetComponent<tk2dSprite>();
+        sprite.color = Color.Lerp(blue, dark, 3*b*b - 2*b*b*b);
         
 
-        innerWall = wall.transform.GetChild(0);
-        gs = innerWall.GetComponent<tk2dSprite>();
-        gs.color = Color.Lerp(blue, orange, 3*a*a - 2*a*a*a);
+        layer = wall.transform.GetChild(0);
+        sprite = layer.GetComponent<tk2dSprite>();
+        sprite.color = Color.Lerp(blue, dark, 3*a*a - 2*a*a*a);
 		
 		
-		gs = cellInterior.GetComponent<tk2dSprite>();
+		sprite = cellInterior.GetComponent<tk2dSprite>();
         // The interior goes from the end colour at zero life to the start colour at full life.
-        gs.color = Color.Lerp(interiorEnd, interiorStart, t);
+        sprite.color = Color.Lerp(interiorEnd, interiorStart, t);
     }
 }

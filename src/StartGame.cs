@@ -28,9 +28,9 @@ public class StartGame : MonoBehaviour {
     void Start () {
         optionAnim = new List<bool>();
         optionAnimTimer = new List<float>();
-        foreach (tk2dSprite name in sprites) {
-            name.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-            name.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+        foreach (tk2dSprite sprite in sprites) {
+            sprite.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+            sprite.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             optionAnim.Add(false);
             optionAnimTimer.Add(0.0f);
         }
@@ -56,25 +56,25 @@ public class StartGame : MonoBehaviour {
         if (spriteVisible)
         {
             if (!isCreditScreen && !isScienceScreen)
-            {   // find closet option
+            {   // find closest option
                 Vector3 mousePosVec = Input.mousePosition;
                 mousePosVec = Camera.main.ScreenToWorldPoint(mousePosVec);
-                int closetMenuOption = -1;
+                int closestMenuOption = -1;
                 for (int i = 0; i < sprites.Count; i++)
                 {
 
-                    float temp = Mathf.Abs(mousePosVec.y - sprites[i].transform.position.y);
-                    if (temp < minDistance)
+                    float distance = Mathf.Abs(mousePosVec.y - sprites[i].transform.position.y);
+                    if (distance < minDistance)
                     {
-                        minDistance = temp;
-                        closetMenuOption = i;
+                        minDistance = distance;
+                        closestMenuOption = i;
                     }
                 }
                 // Hovering near no option leaves the current choice unchanged.
-                if (closetMenuOption != -1 && MenuOption != closetMenuOption)
+                if (closestMenuOption != -1 && MenuOption != closestMenuOption)
                 {
                     OldOption = MenuOption;
-                    MenuOption = closetMenuOption;
+                    MenuOption = closestMenuOption;
                     UpdateOption = true;
                 }
 
@@ -155,33 +155,33 @@ public class StartGame : MonoBehaviour {
                     sprites[i].color = Color.Lerp(new Color(1.0f, 1.0f, 1.0f, 0.7f), new Color(1.0f, 1.0f, 1.0f, 1.0f), t);
                     sprites[i].transform.localScale = Vector3.Lerp(new Vector3(0.7f, 0.7f, 0.7f), new Vector3(1.0f, 1.0f, 1.0f), t);
                 }
-                bool mouseUp = false;
+                bool mouseDown = false;
                 if (Input.GetMouseButtonDown(0))
                 {
-                    mouseUp = true;
+                    mouseDown = true;
                 }
-                if (Input.GetKeyDown("return") || mouseUp)
+                if (Input.GetKeyDown("return") || mouseDown)
                 {
-                    bool temp = false;
+                    bool mouseDownNear = false;
                     // A click only counts if the cursor is within 0.75 units of an option, which
                     // is tighter than the hover range.
-                    if (mouseUp && minDistance < 0.75f)
+                    if (mouseDown && minDistance < 0.75f)
                     {
-                        temp = true;
+                        mouseDownNear = true;
                     }
                     // The Return key always counts; a mouse click counts only when it is close
                     // enough to an option.
-                    bool mouseUpCorrect = (mouseUp == temp);
+                    bool mouseDownCorrect = (mouseDown == mouseDownNear);
                     switch (MenuOption)
                     {
                         case 0:  // HAX
-                            if (!isCreditScreen && !isScienceScreen && mouseUpCorrect)
+                            if (!isCreditScreen && !isScienceScreen && mouseDownCorrect)
                             {
                                 Application.LoadLevel("TestLevel");  // Change scenes to the game
                             }
                             break;
                         case 1: // SCIENCE!
-                            if (scienceScreenNum == -1 && mouseUpCorrect)
+                            if (scienceScreenNum == -1 && mouseDownCorrect)
                             {
                                 // Screens are shown and hidden by moving them 100 units sideways
                                 // or vertically. Each move must be undone by the opposite move, or
@@ -227,7 +227,7 @@ public class StartGame : MonoBehaviour {
                                 muteButton.transform.localPosition +=  new Vector3(0.0f, 100.0f, 0.0f);
                                 isCreditScreen = false;
                             }
-                            else if (!isCreditScreen && mouseUpCorrect)
+                            else if (!isCreditScreen && mouseDownCorrect)
                             {
                                 optionSelectScreen.transform.localPosition += new Vector3(100.0f, 0.0f, 0.0f);
                             	creditsScreen.transform.localPosition +=  new Vector3(0.0f, -100.0f, 0.0f);
@@ -239,7 +239,7 @@ public class StartGame : MonoBehaviour {
 						case 3:  // Vote!
                             // The vote page only opens from the main menu, never while an overlay
                             // is showing.
-                            if (!isCreditScreen && !isScienceScreen && mouseUpCorrect)
+                            if (!isCreditScreen && !isScienceScreen && mouseDownCorrect)
                             {
                                 Application.OpenURL("http://game-site.example/cellinvaders/vote.php");
                             }

@@ -86,12 +86,12 @@ public class Sugar : TinySugar{
 
         child.GetComponent<FixedJoint>().connectedBody = this.rigidbody;
         SpringJoint joint = child.GetComponent<SpringJoint>();
-        Vector3 temp = otherSugar.transform.position;
+        Vector3 partnerPosition = otherSugar.transform.position;
         // The partner is moved to the grid slot for a moment so the spring joint records that
         // position as its rest point, then it is put back.
         otherSugar.transform.position = pos1;
         joint.connectedBody = otherSugar.rigidbody;
-        otherSugar.transform.position = temp;
+        otherSugar.transform.position = partnerPosition;
 		this.connectors.Add(joinConn);
         child.SendMessage("setFirst");
     }

@@ -112,15 +112,15 @@ public class SugarSpawner : MonoBehaviour {
 			return;
 		}
 		
-		int v1group = s1.groupId;
-		int v2group = s2.groupId;
+		int s1Group = s1.groupId;
+		int s2Group = s2.groupId;
 		
 		Sugar parent, child;
 		bool added = true;
 		
 		// Group 0 means the sugar is unattached. If both sugars are already in groups, nothing is
 		// joined.
-		if(v1group == 0 && v2group == 0) {
+		if(s1Group == 0 && s2Group == 0) {
 			// New group
 			print ("New group!");
 			groupCount++;
@@ -138,11 +138,11 @@ public class SugarSpawner : MonoBehaviour {
 			
 			parent = s2;
 			child = s1;
-		} else if(v1group == 0) {
+		} else if(s1Group == 0) {
 			var struc = s2.sugarStruct;
 			if(struc.canAddSugar(s2)) {
 				print ("struct says can add sugar!");
-				s1.groupId = v2group;
+				s1.groupId = s2Group;
 				struc.addSugarTo(s1,s2);
 				
 				s1.sugarStruct = struc;
@@ -153,10 +153,10 @@ public class SugarSpawner : MonoBehaviour {
 			
 			parent = s2;
 			child = s1;
-		} else if(v2group == 0) {
+		} else if(s2Group == 0) {
 			var struc = s1.sugarStruct;
 			if(struc.canAddSugar(s1)) {
-				s2.groupId = v1group;
+				s2.groupId = s1Group;
 				struc.addSugarTo(s2,s1);
 				
 				s2.sugarStruct = struc;

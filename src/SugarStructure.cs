@@ -444,9 +444,9 @@ public class SugarStructure
 		public int x;
 		public int y;
 		
-		public GridPoint(int p1, int p2) {
-			x = p1;
-			y = p2;
+		public GridPoint(int x, int y) {
+			this.x = x;
+			this.y = y;
 		}
 	}
 }

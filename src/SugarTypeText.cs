@@ -70,7 +70,7 @@ public class SugarTypeText : MonoBehaviour {
 		}
 	}
 
-	void SwitchTextOn(int name){
-		isTextOn[name] = true;
+	void SwitchTextOn(int index){
+		isTextOn[index] = true;
 	}
 }

@@ -38,8 +38,8 @@ public class TextFloater : MonoBehaviour {
 		if(!hasPlayedSound && s > 0.1f) {
 			hasPlayedSound = true;
 			
-			AudioSource o = GetComponent<AudioSource>();
-			o.Play();
+			AudioSource sound = GetComponent<AudioSource>();
+			sound.Play();
 		}
 		
 		float a = Mathf.Sin(s * Mathf.PI);

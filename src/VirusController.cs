@@ -60,13 +60,13 @@ public class VirusController : PathogenController {
 			VirusController virusComponent = newVirus.GetComponent<VirusController>();
 			virusComponent.overridePosAndScale = true;
 			virusComponent.overrideScale = score;
-			float titleh = (sprite.GetUntrimmedBounds().max.y-sprite.GetUntrimmedBounds().min.y) * 3f;
+			float splitOffset = (sprite.GetUntrimmedBounds().max.y-sprite.GetUntrimmedBounds().min.y) * 3f;
 			
-			Vector3 smallPos = theVirus.transform.position;
-			smallPos = new Vector3(12,smallPos.y, smallPos.z);
+			Vector3 splitPos = theVirus.transform.position;
+			splitPos = new Vector3(12,splitPos.y, splitPos.z);
 			
-			this.SetGoalPos(new Vector3(smallPos.x,smallPos.y-titleh, smallPos.z));
-			virusComponent.SetGoalPos(new Vector3(smallPos.x, smallPos.y+titleh, smallPos.z));
+			this.SetGoalPos(new Vector3(splitPos.x,splitPos.y-splitOffset, splitPos.z));
+			virusComponent.SetGoalPos(new Vector3(splitPos.x, splitPos.y+splitOffset, splitPos.z));
 			
 			virusComponent.overridePos = transform.position;
 

@@ -74,20 +74,20 @@ public class VirusSpawner : MonoBehaviour {
 			int maxPathogens = (int)((double)(level/1.8)+1);
 			
 			if(controllers == null || controllers.Length < maxPathogens) {
-				int lvl = level+1;
-				if(lvl > 3) {
+				int kinds = level+1;
+				if(kinds > 3) {
 					// Triple stage 
-					lvl = 2*lvl-3;
+					kinds = 2*kinds-3;
 				}
-				int randomLevel = UnityEngine.Random.Range(0,lvl);
-				int type = sugarSequence[randomLevel];
-				int numSugars = recognizedSugarSizes[randomLevel];
+				int pathogen = UnityEngine.Random.Range(0,kinds);
+				int type = sugarSequence[pathogen];
+				int numSugars = recognizedSugarSizes[pathogen];
 				GameObject prefab = null;
-				if(pathogenType[randomLevel] == B) {
+				if(pathogenType[pathogen] == B) {
 					prefab = bacteriaPrefab;
-				} else if (pathogenType[randomLevel] == V) {
+				} else if (pathogenType[pathogen] == V) {
 					prefab = virusPrefab;
-				} else if (pathogenType[randomLevel] == T) {
+				} else if (pathogenType[pathogen] == T) {
 					prefab = virusPrefab;
 				}
 				
