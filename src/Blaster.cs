@@ -14,7 +14,6 @@ public class Blaster : MonoBehaviour {
 	public void Activate (int id) {
         Debug.Log("Shoot! " + id);
         Vector3 pos = transform.position;
-        int ind = strength;
 
         //gets all pathogens in the scene
         PathogenController[] pathogens = FindObjectsOfType(typeof(PathogenController)) as PathogenController[] ;
@@ -26,8 +25,7 @@ public class Blaster : MonoBehaviour {
         List<PathogenController> toShoot = new List<PathogenController>();
         foreach (var pathogen in pathogens) {
 
-            GameObject child = pathogen.gameObject;
-            SugarDNA d = child.GetComponentInChildren<SugarDNA>();
+            SugarDNA d = pathogen.GetComponentInChildren<SugarDNA>();
             if (d != null && d.spriteIndex == id) {           //damage those with the relevant dna link
                 toShoot.Add(pathogen);
                 sugarSize = d.sugarSize;

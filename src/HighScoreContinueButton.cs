@@ -18,8 +18,7 @@ public class HighScoreContinueButton : MonoBehaviour {
 			Vector3 mouse = Input.mousePosition;
 			mouse = Camera.main.ScreenToWorldPoint(mouse);
 			
-			GameObject camera = gameObject;
-			Bounds bounds = camera.renderer.bounds;
+			Bounds bounds = renderer.bounds;
 			
 			mouse.z = bounds.center.z;
 		

@@ -16,7 +16,6 @@ public class HighScoreMenuController : MonoBehaviour {
 	string playerName = "Anonymous";
 
 	void Start(){
-		highscore = new List<Scores>();
 		highscore = HighScoreManager._instance.GetHighScore();
 		score = HighScoreManager._instance.currentScore;
 		alreadyEnteredHighscore = false;

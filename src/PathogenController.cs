@@ -35,7 +35,7 @@ public abstract class PathogenController : MonoBehaviour
 		life = scale;
 
 		int difficulty = LevelController.GetInstance().currentLevel;
-		float scaleRel = ((float)(scale - minScale)) / ((float)size);
+		float scaleRel = (float)(scale - minScale) / size;
 
 		// Smaller pathogens move faster: scale 2 at level 3 gives 0.1 + 0.1 + 0.003 = 0.203.
 		speed = 0.1f + (1 - scaleRel) * 0.1f + 0.001f * difficulty;

@@ -22,8 +22,7 @@ public class PlayerController : MonoBehaviour {
 	void Start () {
         this.currentLife = this.startLife;
         wall = GameObject.Find("Membrane");
-        Transform childTransform = wall.GetComponent<Transform>();
-        startScale = childTransform.localScale.x;        
+        startScale = wall.transform.localScale.x;        
 	}
 	
 	// Update is called once per frame

@@ -16,10 +16,9 @@ public class ScoreController : MonoBehaviour {
     void OnLevelWasLoaded(int level) 
     {
         currentScore = 0;
-        List<Scores> list = new List<Scores>();
 		// The first entry of the list is treated as the current best, which assumes the list is
 		// sorted best first.
-		list = HighScoreManager._instance.GetHighScore();
+		List<Scores> list = HighScoreManager._instance.GetHighScore();
 		if (list.Count > 0)
             highScore = list[0].score;
         

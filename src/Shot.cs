@@ -31,8 +31,7 @@ public class Shot : MonoBehaviour {
 
     public void DestroyMe()
     {
-        GameObject me = gameObject;
-        Destroy(me);
+        Destroy(gameObject);
         Destroy(this);
     }
 

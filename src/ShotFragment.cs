@@ -8,9 +8,8 @@ public class ShotFragment : MonoBehaviour {
 
     private void AnimationComplete(tk2dAnimatedSprite sprite, int clipId)
     {
-        GameObject me = gameObject;
         Destroy(m_sprite);
-        Destroy(me);
+        Destroy(gameObject);
         Destroy(this);
     }
 

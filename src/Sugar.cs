@@ -100,8 +100,7 @@ public class Sugar : TinySugar{
 		// Sugars that have been zoomed below 0.6 can no longer be grabbed or dragged.
 		if (zoom < 0.6f)
 			return;
-		Rigidbody temp = (Rigidbody)GetComponent("Rigidbody");
-        temp.isKinematic = true;
+		rigidbody.isKinematic = true;
         // Only the first grab asks the dispenser for a replacement.
         if (firstMove)
         {
@@ -262,8 +261,7 @@ public class Sugar : TinySugar{
 
     void OnMouseUp()
     {
-        Rigidbody temp = (Rigidbody)GetComponent("Rigidbody");
-        temp.isKinematic = false;
+        rigidbody.isKinematic = false;
         Debug.Log("MOUSE UP!");
         
         if (partner != null)

@@ -42,8 +42,6 @@ public class TextFloater : MonoBehaviour {
 			sound.Play();
 		}
 		
-		float a = Mathf.Sin(s * Mathf.PI);
-		
 		tk2dTextMesh textMesh = GetComponent<tk2dTextMesh>();
 		textMesh.Commit();
 		

@@ -52,17 +52,14 @@ public class VirusController : PathogenController {
 		// On reaching the goal the virus resets to base size and clones itself. The two copies
 		// head to x = 12, one above and one below by three sprite heights.
 		if(currentScale > scaleGoal) {
-			currentScale = scaleGoal;
-			
-			GameObject theVirus = gameObject.transform.gameObject;
 			currentScale = score;
-			GameObject newVirus = Instantiate(theVirus) as GameObject;
+			GameObject newVirus = Instantiate(gameObject) as GameObject;
 			VirusController virusComponent = newVirus.GetComponent<VirusController>();
 			virusComponent.overridePosAndScale = true;
 			virusComponent.overrideScale = score;
 			float splitOffset = (sprite.GetUntrimmedBounds().max.y-sprite.GetUntrimmedBounds().min.y) * 3f;
 			
-			Vector3 splitPos = theVirus.transform.position;
+			Vector3 splitPos = transform.position;
 			splitPos = new Vector3(12,splitPos.y, splitPos.z);
 			
 			this.SetGoalPos(new Vector3(splitPos.x,splitPos.y-splitOffset, splitPos.z));

@@ -71,7 +71,7 @@ public class VirusSpawner : MonoBehaviour {
 		if(counter > 1) {
 			PathogenController [] controllers = FindObjectsOfType(typeof(PathogenController)) as PathogenController[];
 			// Cap is level/1.8 + 1, cut to int. Level 0 allows 1 pathogen and level 4 allows 3.
-			int maxPathogens = (int)((double)(level/1.8)+1);
+			int maxPathogens = (int)(level/1.8+1);
 			
 			if(controllers == null || controllers.Length < maxPathogens) {
 				int kinds = level+1;
